@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Entity
+{
+    public Vector3 Position { get; set; }
+}
